@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ShiningStars : MonoBehaviour {
+
+	public GameObject prefab;
+	private GameObject instObj;
+	public float minSpawnTime;
+	public float maxSpawnTime;
+	
+	void Start () 
+	{
+		Invoke("spawnObject", Random.Range(minSpawnTime, maxSpawnTime));
+	}
+	
+	/// <summary>
+	/// Spawns at this spawner's position and reschedules itself, so spawning never stops while this
+	/// object exists.
+	/// </summary>
+	void spawnObject()
+	{
+		Vector3 pos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+		instObj = (GameObject) Instantiate(prefab, pos, Quaternion.identity);
+		Invoke("spawnObject", Random.Range(minSpawnTime, maxSpawnTime));	
+	}	
+}
