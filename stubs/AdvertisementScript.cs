@@ -1,0 +1,20 @@
+// Stand-in for the ad service's script: there is no ad network; it prints what the service would show.
+using System;
+
+public class AdvertisementScript
+{
+	public static AdvertisementScript instance = new AdvertisementScript();
+	public bool hidden = true;
+
+	// Switches the banner between shown and hidden.
+	public void ShowBanner()
+	{
+		hidden = !hidden;
+		Console.WriteLine(hidden ? "ad: banner hidden" : "ad: banner shown");
+	}
+
+	public void ShowInterstitial()
+	{
+		Console.WriteLine("ad: interstitial shows");
+	}
+}
