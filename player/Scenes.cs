@@ -250,7 +250,7 @@ public static class Scenes
 	private static void Advanced(int n)
 	{
 		Slingshot(n);
-		GameObject enemy = Route<Movetry>("Enemy", "Bat", 12f, 14f, 4f, 10f, 3f, 3f, -4f, 14f, 3f, 3f, -12f, 9f, 3f, 3f);
+		GameObject enemy = Route<Movetry>("Enemy", "Bat", 12f, 10f, 2f, 12f, 3f, 3f, -12f, 8f, 3f, 3f, -18f, 14f, 3f, 3f);
 		enemy.GetComponent<Movetry>().shotAudio = Clip("enemyHit");
 		Hittable(enemy, "AnimState", 1f, true);
 		SpawnerClassic enemies = Make("EnemySpawner").AddComponent<SpawnerClassic>();

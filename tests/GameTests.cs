@@ -62,7 +62,7 @@ public class GameTests : IDisposable
 	// Runs frames until an object of that tag or name is in the scene within x minX..maxX.
 	private static GameObject Spawned(string key, float minX = -99f, float maxX = 99f)
 	{
-		for (int i = 0; i < 1500; i++)
+		for (int i = 0; i < 3000; i++)
 		{
 			GameObject o = Engine.objects.Find(g => (g.tag == key || g.name == key) && g.transform.position.x > minX && g.transform.position.x < maxX);
 			if (o != null)
@@ -82,17 +82,18 @@ public class GameTests : IDisposable
 		return target;
 	}
 
-	// Runs frames until the score changes or the time runs out; returns the time left just before.
-	private static float UntilScored(Meter2 meter, float seconds)
+	// Runs frames until the time left jumps by more than a second (a hit or a miss); returns the
+	// time left just before that frame.
+	private static float Jump(Meter2 meter)
 	{
-		int score = meter.score;
-		float before = meter.time;
-		for (int i = 0; i < seconds / 0.02f && meter.score == score; i++)
+		for (int i = 0; i < 200; i++)
 		{
-			before = meter.time;
+			float before = meter.time;
 			Engine.Frame();
+			if (Math.Abs(meter.time - before) > 1f)
+				return before;
 		}
-		return before;
+		throw new Exception("the time did not jump");
 	}
 
 	[Fact]
@@ -206,5 +207,138 @@ public class GameTests : IDisposable
 		Assert.Equal(8, Application.loadedLevel);
 		Assert.Equal(highScore, PlayerPrefs.GetInt("HighScore2"));
 		Assert.Equal(stage == 2 ? 6 : 0, PlayerPrefs.GetInt("Score"));
+	}
+
+	[Fact]
+	public void SlingshotHoldsTheDragFiresAStrongPullAndScoresABatHit()
+	{
+		Load("Slingshot1");
+		Meter2 meter = Meter();
+		GameObject rock = GameObject.Find("Rock");
+		Do("mouse -6 -4", "down", "mouse -6 -10");
+		Assert.Equal(-7f, rock.transform.position.y, 3);
+		Assert.Equal(-7f, GameObject.Find("Patch").transform.position.y, 3);
+		Vector3 band = Find<LineRenderer>("BandRight").positions[1] - new Vector3(-5f, -3f, 0f);
+		Assert.Equal((float)Math.Sqrt(17) + 0.5f, band.magnitude, 3);
+
+		Do("mouse -6 -7");
+		GameObject bat = Spawned("Bat", -5.5f, -4.5f);
+		Do("up");
+		float before = Jump(meter);
+		Assert.Equal(1, meter.score);
+		Assert.Equal(before - 0.02f + 1.2f, meter.time, 3);
+		Assert.Equal(-4f, rock.transform.position.y);
+		Assert.True(rock.GetComponent<Rigidbody2D>().isKinematic);
+		Assert.Equal(1, bat.GetComponent<Animator>().parameters["AnimState"]);
+		float y = bat.transform.position.y;
+		Do("wait 0.3");
+		Assert.True(bat.transform.position.y < y - 0.1f);
+		Do("wait 0.3");
+		Assert.False(bat);
+	}
+
+	[Fact]
+	public void WeakPullSnapsBackAndAMissCostsFiveSecondsNeverBelowZero()
+	{
+		Load("Slingshot1");
+		Meter2 meter = Meter();
+		GameObject rock = GameObject.Find("Rock");
+		Do("mouse -6 -4", "down", "mouse -6 -5", "up", "wait 0.5");
+		Assert.Equal(-4f, rock.transform.position.y);
+		Assert.True(meter.time > 44f);
+		Assert.DoesNotContain("sound: shoot", output.ToString());
+
+		Do("down", "mouse -6 -7", "up");
+		float before = Jump(meter);
+		Assert.Equal(before - 5f - 0.02f, meter.time, 3);
+		Assert.Equal(-4f, rock.transform.position.y);
+
+		meter.time = 3.2f;
+		Do("mouse -6 -4", "down", "mouse -6 -7", "up");
+		Jump(meter);
+		Assert.Equal(0f, meter.time);
+		Do("wait 0.1");
+		Assert.Equal("GameOver", Engine.levels[Application.loadedLevel].name);
+	}
+
+	[Fact]
+	public void PigeonHitLeavesOneAndAQuarterSeconds()
+	{
+		Load("Slingshot1");
+		UnityEngine.Object.Destroy(GameObject.Find("BatSpawner"));
+		Meter2 meter = Meter();
+		meter.time = 100f;
+		GameObject pigeon = Shoot("PigeonR", -7.5f, -6.5f);
+		Jump(meter);
+		Assert.Equal(1.25f - 0.02f, meter.time, 3);
+		Assert.Equal(0, meter.score);
+		Assert.Equal(true, pigeon.GetComponent<Animator>().parameters["PigeonHit"]);
+	}
+
+	[Fact]
+	public void GhostHitScoresAndTheGhostPlaysShotAndIsRemoved()
+	{
+		Load("Ghost");
+		Meter2 meter = Meter();
+		GameObject ghost = Shoot("Ghost", -9f, -8f);
+		GameObject route = ghost.transform.parent.gameObject;
+		float before = Jump(meter);
+		Assert.Equal(1, meter.score);
+		Assert.Equal(before - 0.02f + 1.2f, meter.time, 3);
+		Assert.Equal(true, ghost.GetComponent<Animator>().parameters["Shot"]);
+		Do("wait 0.6");
+		Assert.False(route);
+	}
+
+	[Fact]
+	public void UnhitGhostRunsItsRouteTwiceThenItsParentIsRemoved()
+	{
+		Load("Ghost");
+		GameObject route = Spawned("GhostRoute");
+		Do("wait 6.5");
+		Assert.True(route);
+		Do("wait 6");
+		Assert.False(route);
+	}
+
+	[Fact]
+	public void BatsFlyOnTheirWaveAndAreRemovedOffScreen()
+	{
+		Load("Slingshot1");
+		GameObject bat = Spawned("Bat");
+		float top = -99f, bottom = 99f, x = 0f;
+		for (int i = 0; i < 1000 && bat; i++)
+		{
+			Engine.Frame();
+			top = Math.Max(top, bat.transform.position.y);
+			bottom = Math.Min(bottom, bat.transform.position.y);
+			x = bat.transform.position.x;
+		}
+		Assert.False(bat);
+		Assert.True(x <= -15f);
+		Assert.InRange(top - bottom, 2.5f, 3.01f);
+	}
+
+	[Fact]
+	public void HitWaypointEnemyFallsAndIsRemovedByKillAndAnEndedRouteRemovesItsParent()
+	{
+		Load("Advanced1");
+		UnityEngine.Object.Destroy(GameObject.Find("BatSpawner"));
+		Meter2 meter = Meter();
+		GameObject enemy = Shoot("Enemy", -4.5f, -3.5f);
+		GameObject route = enemy.transform.parent.gameObject;
+		Jump(meter);
+		Assert.Equal(1, meter.score);
+		Assert.Equal(1, enemy.GetComponent<Animator>().parameters["AnimState"]);
+		Assert.False(enemy.GetComponent<Rigidbody2D>().isKinematic);
+		Do("wait 0.6");
+		Assert.False(route);
+
+		Load("Advanced1");
+		route = Spawned("EnemyRoute");
+		Do("wait 8.5");
+		Assert.True(route);
+		Do("wait 1");
+		Assert.False(route);
 	}
 }
