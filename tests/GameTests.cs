@@ -341,4 +341,143 @@ public class GameTests : IDisposable
 		Do("wait 1");
 		Assert.False(route);
 	}
+
+	[Fact]
+	public void SpawnersKeepSpawningStarsRemoveThemselvesAndPlanetsNeverRepeat()
+	{
+		Load("MainMenu");
+		HashSet<GameObject> seen = new HashSet<GameObject>();
+		List<string> planets = new List<string>();
+		int stars = 0;
+		for (int i = 0; i < 1000; i++)
+		{
+			Engine.Frame();
+			foreach (GameObject o in Engine.objects)
+				if (seen.Add(o))
+				{
+					stars += o.name == "Star" ? 1 : 0;
+					if (o.name.EndsWith("Route"))
+						planets.Add(o.name);
+				}
+		}
+		Assert.True(stars >= 10);
+		Assert.InRange(Engine.objects.FindAll(o => o.name == "Star").Count, 1, 3);
+		Assert.True(planets.Count >= 5);
+		for (int i = 1; i < planets.Count; i++)
+			Assert.NotEqual(planets[i - 1], planets[i]);
+
+		Load("Slingshot1");
+		seen.UnionWith(Engine.objects);
+		Dictionary<string, float> first = new Dictionary<string, float>();
+		int bats = 0;
+		for (int i = 0; i < 10000 && (bats < 15 || first.Count < 4); i++)
+		{
+			Meter().time = 45f;
+			Engine.Frame();
+			foreach (GameObject o in Engine.objects)
+				if (seen.Add(o))
+				{
+					bats += o.tag == "Bat" ? 1 : 0;
+					first[o.name] = o.transform.position.x;
+				}
+		}
+		Assert.True(bats >= 15);
+		Assert.Equal(12f, first["PigeonL"]);
+		Assert.Equal(-14f, first["PigeonR"]);
+	}
+
+	[Theory]
+	[InlineData(1, "Slingshot", "HighScore1", "LastSling", new[] { 1, 2 })]
+	[InlineData(2, "Advanced", "HighScore2", "LastAdvanced", new[] { 4, 6 })]
+	[InlineData(3, "Ghost", "HighScore3", "", new[] { 7 })]
+	public void GameOverShowsTheRoundAndReplaysTheSameMode(int stage, string mode, string highScore, string last, int[] replays)
+	{
+		PlayerPrefs.SetInt("Stage", stage);
+		PlayerPrefs.SetInt("Score", 4);
+		PlayerPrefs.SetInt(highScore, 9);
+		PlayerPrefs.SetInt("LastSling", 3);
+		PlayerPrefs.SetInt("LastAdvanced", 5);
+		Load("GameOver");
+		Assert.Equal("Score: 4", TextOf("ScoreText"));
+		Assert.Equal("Highscore: 9", TextOf("HighscoreText"));
+		Assert.Equal(mode, TextOf("ModeText"));
+		Do("click Replay");
+		Assert.Contains(Application.loadedLevel, replays);
+		if (last != "")
+			Assert.Equal(Application.loadedLevel, PlayerPrefs.GetInt(last));
+		Load("GameOver");
+		Do("click Menu");
+		Assert.Equal(0, Application.loadedLevel);
+		Load("GameOver");
+		Do("key Escape");
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void EscapeAndYesLeaveTheRoundAndClearTheScore()
+	{
+		PlayerPrefs.SetInt("HighScore1", 8);
+		Load("Slingshot2");
+		PlayerPrefs.SetInt("Score", 5);
+		Assert.Null(GameObject.Find("ExitPanel"));
+		Do("key Escape");
+		Assert.NotNull(GameObject.Find("ExitPanel"));
+		Do("click No");
+		Assert.Null(GameObject.Find("ExitPanel"));
+		Assert.Equal(2, Application.loadedLevel);
+		Do("key Escape", "click Yes");
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(0, PlayerPrefs.GetInt("Score"));
+		Assert.Equal(8, PlayerPrefs.GetInt("HighScore1"));
+	}
+
+	[Fact]
+	public void MusicShotAndHitSoundsFollowTheSoundSetting()
+	{
+		Load("Slingshot1");
+		Assert.Equal(0.15f, Find<AudioSource>("Main Camera").volume);
+		Shoot("Bat", -5.5f, -4.5f);
+		Jump(Meter());
+		Assert.Equal(1, Meter().score);
+		Assert.Contains("sound: shoot", output.ToString());
+		Assert.Contains("Hit", output.ToString());
+
+		PlayerPrefs.SetInt("Sound", 1);
+		output.GetStringBuilder().Clear();
+		Load("Slingshot1");
+		Assert.Equal(0f, Find<AudioSource>("Main Camera").volume);
+		Shoot("Bat", -5.5f, -4.5f);
+		Jump(Meter());
+		Assert.Equal(1, Meter().score);
+		Assert.DoesNotContain("sound:", output.ToString());
+	}
+
+	[Fact]
+	public void BannerIsHiddenInMenusShownInPlayAndInterstitialsShowOneTimeInThree()
+	{
+		Load("MainMenu");
+		Do("wait 1.1");
+		Assert.True(AdvertisementScript.instance.hidden);
+		Do("click Play", "wait 1.1");
+		Assert.True(AdvertisementScript.instance.hidden);
+		Do("click Slingshot", "wait 1.1");
+		Assert.False(AdvertisementScript.instance.hidden);
+		Do("key Escape", "click Yes", "wait 1.1");
+		Assert.True(AdvertisementScript.instance.hidden);
+		Do("click Play", "click Slingshot", "wait 1.1");
+		PlayerPrefs.SetInt("Stage", 1);
+		Meter().time = 1f;
+		Do("wait 1.1");
+		Assert.Equal(8, Application.loadedLevel);
+		Assert.True(AdvertisementScript.instance.hidden);
+
+		output.GetStringBuilder().Clear();
+		for (int i = 0; i < 60; i++)
+		{
+			Load("GameOver");
+			Do("wait 0.5");
+		}
+		int shown = output.ToString().Split("interstitial").Length - 1;
+		Assert.InRange(shown, 10, 30);
+	}
 }
