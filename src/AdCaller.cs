@@ -17,12 +17,13 @@ public class AdCaller : MonoBehaviour
 
 	void CallBanner()
 	{
+		AdvertisementScript.instance.hidden = false;
 		AdvertisementScript.instance.ShowBanner ();
 	}
 
 	void HideBanner()
 	{
-		AdvertisementScript.instance.hidden = false;
+		AdvertisementScript.instance.hidden = true;
 		AdvertisementScript.instance.ShowBanner ();
 	}
 }

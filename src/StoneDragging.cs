@@ -165,9 +165,15 @@ public class StoneDragging : MonoBehaviour {
 		{
 			// A pigeon hit sets the time to 1.25 seconds no matter how much was left.
 			meter.time = 1.25f;
+			if (PlayerPrefs.GetInt ("Rock") == (-1) && PlayerPrefs.GetInt ("SlingShot") == (-1))
+				transform.localScale = new Vector3 (0.9f, 0.9f, 0.9f);
 			rigidbody2D.isKinematic = true;
 			rigidbody2D.velocity = Vector2.zero;
 			transform.position = StoneStartPos;
+			sound = 0;
+			CircleCollider2D circle = collider2D as CircleCollider2D;
+			circle.radius = 2f;
+			patch = false;
 		}
 	}
 }

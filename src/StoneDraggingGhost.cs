@@ -209,6 +209,9 @@ void OnTriggerEnter2D(Collider2D target){
 		rigidbody2D.velocity = Vector2.zero;
 		transform.position = StoneStartPos;
 		transform.localScale = new Vector3 (0.9f, 0.9f, 0.9f );
+		sound = 0;
+		CircleCollider2D circle = collider2D as CircleCollider2D;
+		circle.radius = 2f;
 
 
 	}

@@ -6,10 +6,9 @@ public class AdvertisementScript
 	public static AdvertisementScript instance = new AdvertisementScript();
 	public bool hidden = true;
 
-	// Switches the banner between shown and hidden.
+	// Puts the banner up, or takes it down while hidden is set.
 	public void ShowBanner()
 	{
-		hidden = !hidden;
 		Console.WriteLine(hidden ? "ad: banner hidden" : "ad: banner shown");
 	}
 

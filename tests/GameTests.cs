@@ -469,6 +469,8 @@ public class GameTests : IDisposable
 		Meter().time = 1f;
 		Do("wait 1.1");
 		Assert.Equal(8, Application.loadedLevel);
+		Assert.False(AdvertisementScript.instance.hidden);
+		Do("click Menu", "wait 1.1");
 		Assert.True(AdvertisementScript.instance.hidden);
 
 		output.GetStringBuilder().Clear();
