@@ -88,11 +88,11 @@ public class ButtonManager2 : MonoBehaviour
 		// twice in a row. The upper bound is exclusive, giving build indices 1 to 3.
 		do 
 		{
-			int temp = Random.Range (1, 4);
-			if (temp != PlayerPrefs.GetInt ("LastSling"))
+			int sceneIndex = Random.Range (1, 4);
+			if (sceneIndex != PlayerPrefs.GetInt ("LastSling"))
 			{
-				PlayerPrefs.SetInt ("LastSling", temp);
-				Application.LoadLevel (temp);
+				PlayerPrefs.SetInt ("LastSling", sceneIndex);
+				Application.LoadLevel (sceneIndex);
 				break;
 			}
 		} while (true);
@@ -106,11 +106,11 @@ public class ButtonManager2 : MonoBehaviour
 			do 
 			{
 				// Same no-repeat pick, over build indices 4 to 6.
-				int temp = Random.Range (4, 7);
-				if (temp != PlayerPrefs.GetInt ("LastAdvanced"))
+				int sceneIndex = Random.Range (4, 7);
+				if (sceneIndex != PlayerPrefs.GetInt ("LastAdvanced"))
 				{
-					PlayerPrefs.SetInt ("LastAdvanced", temp);
-					Application.LoadLevel (temp);
+					PlayerPrefs.SetInt ("LastAdvanced", sceneIndex);
+					Application.LoadLevel (sceneIndex);
 					break;
 				}
 			} while (true);

@@ -55,11 +55,11 @@ public class ButtonManagerGO : MonoBehaviour
 			// the last scene.
 			do 
 			{
-				int temp = Random.Range (1, 4);
-				if (temp != PlayerPrefs.GetInt ("LastSling"))
+				int sceneIndex = Random.Range (1, 4);
+				if (sceneIndex != PlayerPrefs.GetInt ("LastSling"))
 				{
-					PlayerPrefs.SetInt ("LastSling", temp);
-					Application.LoadLevel (temp);
+					PlayerPrefs.SetInt ("LastSling", sceneIndex);
+					Application.LoadLevel (sceneIndex);
 					break;
 				}
 			} while (true);
@@ -69,11 +69,11 @@ public class ButtonManagerGO : MonoBehaviour
 		{
 			do 
 			{
-				int temp = Random.Range (4, 7);
-				if (temp != PlayerPrefs.GetInt ("LastAdvanced"))
+				int sceneIndex = Random.Range (4, 7);
+				if (sceneIndex != PlayerPrefs.GetInt ("LastAdvanced"))
 				{
-					PlayerPrefs.SetInt ("LastAdvanced", temp);
-					Application.LoadLevel (temp);
+					PlayerPrefs.SetInt ("LastAdvanced", sceneIndex);
+					Application.LoadLevel (sceneIndex);
 					break;
 				}
 			} while (true);

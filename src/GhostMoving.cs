@@ -33,7 +33,7 @@ public class GhostMoving : MonoBehaviour
 	private Animator ghostAnim;
 	public bool loop;
 	public AudioClip ghostHit;
-	private int i;
+	private int restarts;
 
 	void Start () 
 	{
@@ -86,10 +86,10 @@ public class GhostMoving : MonoBehaviour
 			// The last leg always waits half a second; s8 only sets the tween time.
 			yield return new WaitForSeconds(0.5f);
 		}
-		// With loop set, i allows only one restart, so the route runs twice in total.
-		if (loop && i < 1)
+		// With loop set, the route restarts only once, so it runs twice in total.
+		if (loop && restarts < 1)
 		{
-			i++;
+			restarts++;
 			// Restarted by name so the StopCoroutine call on a hit can still find it.
 			StartCoroutine("moving");
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Interstitial : MonoBehaviour 
 {
-	private int i;
+	private int draw;
 
 	void Start () 
 	{
@@ -13,8 +13,8 @@ public class Interstitial : MonoBehaviour
 	{
 		// The upper bound is exclusive, so this gives 0 to 2; only 1 shows an ad, about one time
 		// in three.
-		i = Random.Range (0, 3);
-		if (i == 1) 
+		draw = Random.Range (0, 3);
+		if (draw == 1) 
 		{
 			AdvertisementScript.instance.ShowInterstitial ();
 		}
