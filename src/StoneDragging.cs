@@ -9,7 +9,7 @@ public class StoneDragging : MonoBehaviour {
 	public bool patch;
 	public float maxStretch = 3.0f;
 	private SpringJoint2D spring;
-	private Transform stone;
+	private Transform anchor;
 	private Ray rayToMouse;
 	private Ray leftCatapultToProjectile;
 	private float maxStretchSqr;
@@ -31,7 +31,7 @@ public class StoneDragging : MonoBehaviour {
 		meter.score = 0;
 		PlayerPrefs.SetInt ("Score", 0);
 		spring = GetComponent<SpringJoint2D> ();
-		stone = spring.connectedBody.transform;
+		anchor = spring.connectedBody.transform;
 		StoneStartPos = transform.position;
 		animator = GetComponent<Animator> ();
 		if (PlayerPrefs.GetInt ("Rock") == (-1) && PlayerPrefs.GetInt ("SlingShot") == (-1)) 
@@ -39,7 +39,7 @@ public class StoneDragging : MonoBehaviour {
 	}
 	void Start () 
 	{
-		rayToMouse = new Ray (stone.position, Vector3.zero);
+		rayToMouse = new Ray (anchor.position, Vector3.zero);
 		// Lets the drag check skip a square root. A maxStretch of 3 compares against 9.
 		maxStretchSqr = maxStretch * maxStretch;
 		CircleCollider2D circle = collider2D as CircleCollider2D;
@@ -56,7 +56,7 @@ public class StoneDragging : MonoBehaviour {
 			if (!rigidbody2D.isKinematic && prevVelocity.sqrMagnitude > rigidbody2D.velocity.sqrMagnitude)
 			{
 				Vector3 fireMousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-				Vector2 fireDirection = fireMousePos - stone.position;
+				Vector2 fireDirection = fireMousePos - anchor.position;
 				// Fires only if the cursor is more than about 2.65 units (√7) from the anchor and
 				// the upward speed is above 15.
 				if (fireDirection.sqrMagnitude > 7f && rigidbody2D.velocity.y > 15f)
@@ -132,7 +132,7 @@ public class StoneDragging : MonoBehaviour {
 	void Dragging ()
 	{
 		Vector3 fireMousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-		Vector2 fireDirection = fireMousePos - stone.position;
+		Vector2 fireDirection = fireMousePos - anchor.position;
 		if (fireDirection.sqrMagnitude > maxStretchSqr) 
 		{
 			rayToMouse.direction = fireDirection;

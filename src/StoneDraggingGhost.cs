@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Projectile held by a spring to the stone's body. It is dragged while clicked, launched on
+/// Projectile held by a spring to its anchor. It is dragged while clicked, launched on
 /// release, and reset to its start after a hit or after leaving the play area.
 /// </summary>
 public class StoneDraggingGhost : MonoBehaviour {
@@ -15,7 +15,7 @@ public class StoneDraggingGhost : MonoBehaviour {
 
 
 	private SpringJoint2D spring;
-	private Transform stone;
+	private Transform anchor;
 	private Ray rayToMouse;
 	private Ray leftCatapultToProjectile;
 	private float maxStretchSqr;
@@ -39,7 +39,7 @@ public class StoneDraggingGhost : MonoBehaviour {
 		meter.score = 0;
 
 		spring = GetComponent<SpringJoint2D>();
-		stone = spring.connectedBody.transform;
+		anchor = spring.connectedBody.transform;
 
 		StoneStartPos = transform.position;
 		animator = GetComponent <Animator>();
@@ -47,7 +47,7 @@ public class StoneDraggingGhost : MonoBehaviour {
 	
 	
 	private void Start(){
-		rayToMouse = new Ray(stone.position, Vector3.zero);
+		rayToMouse = new Ray(anchor.position, Vector3.zero);
 		
 		
 		// Squared once here so Dragging can compare against sqrMagnitude.
@@ -71,7 +71,7 @@ public class StoneDraggingGhost : MonoBehaviour {
 
 
 				Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				Vector2 dist = mousePos - stone.position;
+				Vector2 dist = mousePos - anchor.position;
 				// Squared distance, so about 2.65 units from the anchor, plus upward speed above
 				// 15. Weaker pulls are reset below.
 				if (dist.sqrMagnitude > 7 && rigidbody2D.velocity.y>15){
@@ -174,7 +174,7 @@ private void OnMouseUp(){
 /// </summary>
 private void Dragging(){
 	Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-	Vector2 dist = mousePos - stone.position;
+	Vector2 dist = mousePos - anchor.position;
 		
 	if (dist.sqrMagnitude > maxStretchSqr){
 			rayToMouse.direction = dist;

@@ -16,7 +16,7 @@ public class StonePatch : MonoBehaviour {
 
 
 	private SpringJoint2D spring;
-	private Transform stone;
+	private Transform anchor;
 	private Ray rayToMouse;
 	private Ray leftCatapultToProjectile;
 	private float maxStretchSqr;
@@ -49,14 +49,14 @@ public class StonePatch : MonoBehaviour {
 
 
 		spring = GetComponent<SpringJoint2D>();
-		stone = spring.connectedBody.transform;
+		anchor = spring.connectedBody.transform;
 		StoneStartPos = transform.position;
 
 	}
 	
 	private void Start(){
 		LineRendererSetup();
-		rayToMouse = new Ray(stone.position, Vector3.zero);
+		rayToMouse = new Ray(anchor.position, Vector3.zero);
 		leftCatapultToProjectile = new Ray(stoneLineRight.transform.position, Vector3.zero);
 		
 		maxStretchSqr = maxStretch * maxStretch;
@@ -87,7 +87,7 @@ public class StonePatch : MonoBehaviour {
 		if(spring != null){
 			if(!rigidbody2D.isKinematic && prevVelocity.sqrMagnitude > rigidbody2D.velocity.sqrMagnitude){
 				Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				Vector2 dist = mousePos - stone.position;
+				Vector2 dist = mousePos - anchor.position;
 				
 				// Squared distance, about 27.9 units, before the spring lets go.
 				if (dist.sqrMagnitude > 777){
