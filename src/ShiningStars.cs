@@ -18,8 +18,7 @@ public class ShiningStars : MonoBehaviour {
 	/// </summary>
 	void spawnObject()
 	{
-		Vector3 pos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
-		instObj = (GameObject) Instantiate(prefab, pos, Quaternion.identity);
+		instObj = (GameObject) Instantiate(prefab, transform.position, Quaternion.identity);
 		Invoke("spawnObject", Random.Range(minSpawnTime, maxSpawnTime));	
 	}	
 }

@@ -19,17 +19,14 @@ public class Spawner2 : MonoBehaviour {
 	{
 		// The integer overload excludes 3, so 1 and 2 are equally likely.
 		int number = Random.Range (1, 3);
-		Vector3 pos;
 		switch(number)
 		{
 		case 1:
-			pos = posR.position;
 			// prefabL is placed at posR, and prefabR is placed at posL.
-			instObj = (GameObject) Instantiate(prefabL, pos, Quaternion.identity);
+			instObj = (GameObject) Instantiate(prefabL, posR.position, Quaternion.identity);
 			break;
 		case 2:
-			pos = posL.position;
-			instObj = (GameObject) Instantiate(prefabR, pos, Quaternion.identity);
+			instObj = (GameObject) Instantiate(prefabR, posL.position, Quaternion.identity);
 			break;
 		}
 		Invoke("spawnObject", Random.Range(minSpawnTime, maxSpawnTime));

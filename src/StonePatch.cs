@@ -165,8 +165,8 @@ public class StonePatch : MonoBehaviour {
 		// the point lands 4.5 units out. Both lines share this point, measured from the right
 		// line.
 		Vector3 holdPoint = leftCatapultToProjectile.GetPoint(catapultToProjectile.magnitude + circleRadius);
-		stoneLineRight.SetPosition(1, new Vector3(holdPoint.x,holdPoint.y, holdPoint.z));
-		stoneLineLeft.SetPosition(1, new Vector3(holdPoint.x,holdPoint.y,holdPoint.z));
+		stoneLineRight.SetPosition(1, holdPoint);
+		stoneLineLeft.SetPosition(1, holdPoint);
 	}
 
 
